@@ -45,6 +45,7 @@ public class MainMenu : MonoBehaviour
     // Restarts our scene
     public void Restart()
     {
+        Time.timeScale = 1f; // We let time run again, since the pause and death screens stop it
         // Single mode unloads every loaded scene, including one added additively, before loading
         // this one.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex); // We do .. buildindex which is identification number for our main scene
