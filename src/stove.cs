@@ -47,8 +47,7 @@ public class stove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The upper bound 5 matches the maxSize set in Start, so both must change together.
-        amountIn = Mathf.Clamp(amountIn, 0, 5); // We clamp the amount of firewood (so it doesnt ever go into negative numbers or more than 5)
+        amountIn = Mathf.Clamp(amountIn, 0, maxSize); // We clamp the amount of firewood (so it doesnt ever go into negative numbers or more than 5)
 
 
 
