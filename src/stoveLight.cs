@@ -22,6 +22,6 @@ public class stoveLight : MonoBehaviour
     void Update()
     {
         // We change light intesity of stove's pointlight, depending on the amount of firewood in stove
-        stovePointlight.intensity = stoveObject.GetComponent<stove>().amountIn / 1.5f;
+        stovePointlight.intensity = stoveObject.amountIn / 1.5f;
     }
 }
